@@ -109,9 +109,13 @@ namespace HL7V2
             if (input.Length > 7)
             {
                 // The four characters after the field separator are read as component, repetition,
-                // escape and subcomponent delimiters in that order, and only the escape routines
-                // use them. getValue and putValue keep splitting on the fixed separator fields.
+                // escape and subcomponent delimiters in that order, and both the escape routines
+                // and getValue and putValue use them.
                 _hl7Delimiters = input.Substring(4,4);
+                _componentSeparator = _hl7Delimiters[0];
+                _repetitionSeparator = _hl7Delimiters[1];
+                _escapeCharacter = _hl7Delimiters[2];
+                _subcomponentSeparator = _hl7Delimiters[3];
             }
         }
 

@@ -94,5 +94,18 @@ namespace HL7V2.Tests
         {
             Assert.Equal("", Report(Message, "PID.5.1.2.0").Read("PID.5.1.1.0"));
         }
+
+        [Fact]
+        public void UsesTheMessagesOwnEncodingCharacters()
+        {
+            HL7V2 report = Report("MSH|$%\\#|OTHERAPP\rPID|1||11$$$A%22$$$B||SMITH$JO#X",
+                "PID.5.1.2.1", "PID.3.2.1.0", "PID.5.1.1.0");
+
+            Assert.Equal("SMITH", report.Read("PID.5.1.1.0"));
+            Assert.Equal("22", report.Read("PID.3.2.1.0"));
+            Assert.Equal("JO", report.Read("PID.5.1.2.1"));
+            report.Modify(value => "ANN", "PID.5.1.2.1");
+            Assert.Equal("PID|1||11$$$A%22$$$B||SMITH$ANN#X", report.HL7V2Object[1]);
+        }
     }
 }
