@@ -612,26 +612,40 @@ namespace HL7V2
                 // Index 2 of the delimiter string is the escape character, matching the order
                 // component, repetition, escape, subcomponent.
                 char escapeChar = delimiters[2]; //"|^~\&";
-                string returnValue = escapedText;
+                StringBuilder returnValue = new StringBuilder();
+                int position = 0;
 
-                if (returnValue.IndexOf(escapeChar) >= 0)
+                // The text is read once from left to right, and each sequence from one escape
+                // character to the next is taken whole, so "\E\F\" yields "\F\" rather than "|".
+                // An unknown sequence, or an escape character with no closing one, stays as it is.
+                while (position < escapedText.Length)
                 {
-                    // Each sequence is replaced on its own pass, so text produced by one
-                    // replacement can be matched by a later pass.
-                    returnValue = returnValue.Replace(string.Format("{0}F{0}", escapeChar), string.Format("{0}",fieldSeparator));
-                    returnValue = returnValue.Replace(string.Format("{0}X09{0}", escapeChar), "\t");
-                    returnValue = returnValue.Replace(string.Format("{0}X0A{0}", escapeChar), "\n");
-                    returnValue = returnValue.Replace(string.Format("{0}X0D{0}", escapeChar), "\r");
-                    returnValue = returnValue.Replace(string.Format("{0}R{0}", escapeChar), delimiters.Substring(1, 1));
-                    returnValue = returnValue.Replace(string.Format("{0}S{0}", escapeChar), delimiters.Substring(0, 1));
-                    returnValue = returnValue.Replace(string.Format("{0}T{0}", escapeChar), delimiters.Substring(3, 1));
-                    // The escape sequence for the escape character itself is expanded last, so an
-                    // escaped escape followed by a letter does not become another sequence first.
-                    // For example "\E\F\" yields "\F\" rather than "|".
-                    returnValue = returnValue.Replace(string.Format("{0}E{0}", escapeChar), delimiters.Substring(2, 1));
-                } 
+                    int closing = escapedText[position] == escapeChar ? escapedText.IndexOf(escapeChar, position + 1) : -1;
 
-                return returnValue;
+                    if (closing < 0)
+                    {
+                        returnValue.Append(escapedText[position]);
+                        position++;
+                        continue;
+                    }
+
+                    switch (escapedText.Substring(position + 1, closing - position - 1))
+                    {
+                        case "F": returnValue.Append(fieldSeparator); break;
+                        case "S": returnValue.Append(delimiters[0]); break;
+                        case "R": returnValue.Append(delimiters[1]); break;
+                        case "E": returnValue.Append(delimiters[2]); break;
+                        case "T": returnValue.Append(delimiters[3]); break;
+                        case "X09": returnValue.Append('\t'); break;
+                        case "X0A": returnValue.Append('\n'); break;
+                        case "X0D": returnValue.Append('\r'); break;
+                        default: returnValue.Append(escapedText, position, closing - position + 1); break;
+                    }
+
+                    position = closing + 1;
+                }
+
+                return returnValue.ToString();
             }
 
         }

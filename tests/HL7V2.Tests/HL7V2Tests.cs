@@ -107,5 +107,14 @@ namespace HL7V2.Tests
             report.Modify(value => "ANN", "PID.5.1.2.1");
             Assert.Equal("PID|1||11$$$A%22$$$B||SMITH$ANN#X", report.HL7V2Object[1]);
         }
+
+        [Fact]
+        public void DeEscapeCodeGivesBackWhatEscapeCodeWasGiven()
+        {
+            string text = "a|b^c~d\\T\\e&f\tg\nh\ri";
+
+            Assert.Equal(text, HL7V2.DeEscapeCode('|', "^~\\&", HL7V2.EscapeCode('|', "^~\\&", text)));
+            Assert.Equal("\\F\\", HL7V2.DeEscapeCode('|', "^~\\&", "\\E\\F\\"));
+        }
     }
 }
