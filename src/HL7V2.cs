@@ -39,7 +39,7 @@ namespace HL7V2
         public string OriginalString { get; private set; }
 
         
-        public System.Collections.Generic.List<object> Results { get; set; }
+        public List<object> Results { get; set; }
 
         #endregion
 
